@@ -89,8 +89,7 @@ public class MagManagerKS : MonoBehaviour
         }
         else
         {
-            // Empty-magazine handling goes through the Fire component, so HostGunGO needs one.
-            FireScript.NoAmmo();
+            NEWFireScriptKS.NoAmmo();
         }
     }
 

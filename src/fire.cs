@@ -177,7 +177,7 @@ public class Fire : MonoBehaviour
 
     
     /// <summary>
-    /// Only logs. MagManagerKS calls this when its magazine is empty.
+    /// Only logs.
     /// </summary>
     public void NoAmmo()
     {

@@ -210,9 +210,13 @@ public class JobTests
     [Fact]
     public void EmptyMagazineFiresNothingAndSaysNoAmmo()
     {
-        Tap(Fire);
-        Assert.Equal(1, Count("No Ammo"));
-        Assert.Equal(0, Count("FMOD"));
+        foreach (string gun in new[] { "1", "2", "3" })
+        {
+            Choose(gun);
+            Tap(Fire);
+        }
+        Assert.Equal(3, Count("No Ammo"));
+        Assert.Equal(0, Count("Exception") + Count("FMOD"));
         Assert.Null(GameObject.Find("Bullet(Clone)"));
     }
 
