@@ -67,8 +67,10 @@ public class MagAKM : MonoBehaviour
     }
     public void RemoveBullet()
     {
-        // RemoveAt(-1) throws on an empty list, and the V key calls this without checking
-        // AmmoCount.
+        if (BulletList.Count == 0)
+        {
+            return;
+        }
         BulletList.RemoveAt(BulletList.Count - 1);
         Bullets = BulletList.ToArray();
 

@@ -151,6 +151,14 @@ public class JobTests
     }
 
     [Fact]
+    public void VOnEmptyMagazinesDoesNothing()
+    {
+        Tap("<Keyboard>/v");
+        Assert.Equal(0, Count("Exception"));
+        Assert.Equal(0, Get<MagAKM>("AKMMag").Bullets.Length + Get<MagMak>("MakarovMag").Bullets.Length + Get<MagKS>("KSMag").Bullets.Length);
+    }
+
+    [Fact]
     public void LoadingStopsAtMaxAmmoCount()
     {
         Tap("<Keyboard>/z", 8);
