@@ -63,9 +63,7 @@ public class FireNEWakm : MonoBehaviour
             EjectionScript.EjectBullet();
             var TempMuzzleFlash = Instantiate(MuzzleFlashPref, MuzzleSpawn.transform.position, MuzzleSpawn.transform.rotation);
             TempMuzzleFlash.Emit(100);
-            // This destroys only the ParticleSystem component; the instantiated flash GameObject
-            // stays in the scene.
-            Destroy(TempMuzzleFlash, 1f);
+            Destroy(TempMuzzleFlash.gameObject, 1f);
         }
     }
 
@@ -91,7 +89,7 @@ public class FireNEWakm : MonoBehaviour
             bulletScript.Initialize(RaycastOrigin, shootSpeed, gravityForce);
         }
         Destroy(bullet, bulletLifetime);
-        Destroy(TempMuzzleFlash, 1f);
+        Destroy(TempMuzzleFlash.gameObject, 1f);
     }
 
     public void FireAP()
@@ -112,7 +110,7 @@ public class FireNEWakm : MonoBehaviour
             bulletScript.Initialize(RaycastOrigin, shootSpeed, gravityForce);
         }
         Destroy(bullet, bulletLifetime);
-        Destroy(TempMuzzleFlash, 1f);
+        Destroy(TempMuzzleFlash.gameObject, 1f);
     }
 
     public void NoAmmo()

@@ -74,7 +74,7 @@ public class FireNEWks : MonoBehaviour
         EjectionScript.EjectBullet();
         var TempMuzzleFlash = Instantiate(MuzzleFlashPref, MuzzleSpawn.transform.position, MuzzleSpawn.transform.rotation);
         TempMuzzleFlash.Emit(100);
-        Destroy(TempMuzzleFlash, 1f);
+        Destroy(TempMuzzleFlash.gameObject, 1f);
     }
 
     public void FireHP()

@@ -185,6 +185,7 @@ public class JobTests
         Assert.Equal(4, Count("FMOD: event:/Weapons/AKM at"));
         Assert.Equal(4, Count("Animator AKM: Shoot"));
         Assert.Single(Get<MagAKM>("AKMMag").Bullets);
+        Assert.Null(GameObject.Find("MuzzleFlash(Clone)"));
         Assert.False(bullet);
         Assert.Equal(24.5f, bullet.transform.position.z, 3);
         Assert.True(bullet.transform.position.y < startY);
@@ -213,6 +214,8 @@ public class JobTests
         Assert.Equal(8, Engine.Roots.Count(o => o.name == "Bullet(Clone)"));
         Assert.Equal(1, Count("FMOD: event:/Weapons/KS at"));
         Assert.Single(Get<MagKS>("KSMag").Bullets);
+        Engine.Run(1f);
+        Assert.Null(GameObject.Find("MuzzleFlash(Clone)"));
     }
 
     [Fact]
