@@ -16,6 +16,9 @@ public class Fire : MonoBehaviour
     public RaycastHit APHitInfo;
     public Ray HPRay;
     public RaycastHit HPHitInfo;
+    //The ray and hit of the shot fired last, which the tracer follows
+    private Ray LastRay;
+    private RaycastHit LastHitInfo;
 
     //To define the Trail Renderer, its created and exists above the Gun Model
     public TrailRenderer tracerEffect;
@@ -93,6 +96,8 @@ public class Fire : MonoBehaviour
             TrailMaterialScript = tracer.GetComponent<TrailMaterialManager>();
             TrailMaterialScript.SetStandard();
             tracer.AddPosition(SRay.origin);
+            LastRay = SRay;
+            LastHitInfo = SHitInfo;
             FireOn = true;
 
             EjectionScript.CasingToEject = EjectionScript.StandardShellGo;
@@ -101,9 +106,9 @@ public class Fire : MonoBehaviour
     }
 
     /// <summary>
-    /// Sets the tracer's TrailMovement from each ray in turn, so only the AP values from the last
-    /// three assignments remain. Duration is distance over BulletSpeed: 50 m at 100 gives 0.5 s. A
-    /// BulletSpeed of zero gives an infinite duration.
+    /// Sets the tracer's TrailMovement from the ray and hit of the shot fired last. Duration is
+    /// distance over BulletSpeed: 50 m at 100 gives 0.5 s. A BulletSpeed of zero gives an infinite
+    /// duration.
     /// </summary>
     public void BulletTravel()
     {
@@ -112,17 +117,9 @@ public class Fire : MonoBehaviour
         {
             TrailScript = tracer.GetComponent<TrailMovement>();
         }
-        TrailScript.duration = SHitInfo.distance / BulletSpeed;
-        TrailScript.StartPos = SRay.origin;
-        TrailScript.EndPos = SHitInfo.point;
-
-        TrailScript.duration = HPHitInfo.distance / BulletSpeed;
-        TrailScript.StartPos = HPRay.origin;
-        TrailScript.EndPos = HPHitInfo.point;
-
-        TrailScript.duration = APHitInfo.distance / BulletSpeed;
-        TrailScript.StartPos = APRay.origin;
-        TrailScript.EndPos = APHitInfo.point;
+        TrailScript.duration = LastHitInfo.distance / BulletSpeed;
+        TrailScript.StartPos = LastRay.origin;
+        TrailScript.EndPos = LastHitInfo.point;
     }
 
     public void FireHP()
@@ -143,6 +140,8 @@ public class Fire : MonoBehaviour
             TrailMaterialScript = tracer.GetComponent<TrailMaterialManager>();
             TrailMaterialScript.SetHP();
             tracer.AddPosition(HPRay.origin);
+            LastRay = HPRay;
+            LastHitInfo = HPHitInfo;
             FireOn = true;
 
             EjectionScript.CasingToEject = EjectionScript.HPShellGo;
@@ -168,6 +167,8 @@ public class Fire : MonoBehaviour
             TrailMaterialScript = tracer.GetComponent<TrailMaterialManager>();
             TrailMaterialScript.SetAP();
             tracer.AddPosition(APRay.origin);
+            LastRay = APRay;
+            LastHitInfo = APHitInfo;
             FireOn = true;
 
             EjectionScript.CasingToEject = EjectionScript.APShellGo;

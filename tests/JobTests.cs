@@ -251,4 +251,54 @@ public class JobTests
             Assert.Equal(material, trail.material.name);
         }
     }
+
+    [Fact]
+    public void RaycastFireSendsATracerAlongEachShotToItsHit()
+    {
+        var prefabs = new GameObject("TracerPrefabs");
+        prefabs.SetActive(false);
+        var tracer = new GameObject("Tracer");
+        tracer.transform.SetParent(prefabs.transform);
+        var materials = tracer.AddComponent<TrailMaterialManager>();
+        materials.Standard = new Material { name = "Standard" };
+        materials.HP = new Material { name = "HP" };
+        materials.AP = new Material { name = "AP" };
+        tracer.AddComponent<TrailMovement>();
+        var rifle = new GameObject("Rifle");
+        var origin = new GameObject("RaycastOrigin");
+        origin.transform.SetParent(rifle.transform);
+        origin.transform.localRotation = Quaternion.Euler(0, 180, 0);
+        var fire = rifle.AddComponent<Fire>();
+        rifle.AddComponent<MuzzleFlash>();
+        fire.RaycastOrigin = origin.transform;
+        fire.tracerEffect = fire.tracer = tracer.AddComponent<TrailRenderer>();
+        fire.BulletSpeed = 50;
+        fire.MuzzleFlash = new GameObject("Flash").AddComponent<ParticleSystem>();
+        fire.MuzzleSpawn = origin;
+        fire.EjectionGO = GameObject.Find("Ejection");
+        var ejection = fire.EjectionGO.GetComponent<EjectionManager>();
+        Engine.Run(0.1f);
+        Assert.Equal(5, fire.MuzzleFlash.particleCount);
+        var shots = new (Action shot, float x, string material, string casing)[]
+        {
+            (fire.FireStandard, -2f, "Standard", "Shell(Clone)"),
+            (fire.FireHP, 0f, "HP", "Shell HP(Clone)"),
+            (fire.FireAP, 2f, "AP", "Shell AP(Clone)"),
+        };
+        foreach (var (shot, x, material, casing) in shots)
+        {
+            rifle.transform.position = new Vector3(x, 1.4f, 0);
+            shot();
+            Engine.Run(1f);
+            Assert.Equal(new Vector3(x, 1.4f, 24.5f).ToString(), fire.tracer.transform.position.ToString());
+            Assert.Equal(material, fire.tracer.material.name);
+            Assert.Equal(casing, ejection.SpawnedCasing.name);
+        }
+        TrailRenderer lastTracer = fire.tracer;
+        GameObject lastCasing = ejection.SpawnedCasing;
+        rifle.transform.rotation = Quaternion.Euler(0, 180, 0);
+        fire.FireHP();
+        Assert.Same(lastTracer, fire.tracer);
+        Assert.Same(lastCasing, ejection.SpawnedCasing);
+    }
 }
