@@ -52,7 +52,7 @@ namespace UnityEngine
         internal static bool Held(string path) => now.Contains(path);
 
         internal static IEnumerable<BoxCollider> Colliders() =>
-            components.OfType<BoxCollider>().Where(box => !box.destroyed && box.gameObject.activeInHierarchy);
+            components.OfType<BoxCollider>().Where(box => box.gameObject.activeInHierarchy);
 
         // Awake and OnEnable when a component comes into an active object.
         internal static void Wake(Component component)
@@ -108,7 +108,7 @@ namespace UnityEngine
         }
 
         static List<Component> Live() =>
-            components.Where(c => !c.destroyed && c.gameObject.activeInHierarchy && Enabled(c)).ToList();
+            components.Where(c => c.gameObject.activeInHierarchy && Enabled(c)).ToList();
 
         static bool Enabled(Component component) => !(component is Behaviour behaviour) || behaviour.enabled;
 
