@@ -27,7 +27,7 @@ public class Camswap : MonoBehaviour
 
         ADSCam = WS.AnchChildGO.GetComponentInChildren<CinemachineVirtualCamera>();
 
-        if (ADS = WS.WeaponIsBeingSwapped)
+        if (WS.WeaponIsBeingSwapped)
         {
             ADSBuffer = true;
             FaceCam.Priority = 1;

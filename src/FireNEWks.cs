@@ -89,7 +89,9 @@ public class FireNEWks : MonoBehaviour
         EjectionScript = EjectionGO.GetComponent<EjectionManager>();
         EjectionScript.CasingToEject = EjectionScript.HPShellGo;
         EjectionScript.EjectBullet();
-        Instantiate(MuzzleFlashPref, MuzzleSpawn.transform.position, MuzzleSpawn.transform.rotation).Emit(100);
+        var TempMuzzleFlash = Instantiate(MuzzleFlashPref, MuzzleSpawn.transform.position, MuzzleSpawn.transform.rotation);
+        TempMuzzleFlash.Emit(100);
+        Destroy(TempMuzzleFlash.gameObject, 1f);
 
         if (bulletScript)
         {
@@ -108,7 +110,9 @@ public class FireNEWks : MonoBehaviour
         EjectionScript = EjectionGO.GetComponent<EjectionManager>();
         EjectionScript.CasingToEject = EjectionScript.APShellGo;
         EjectionScript.EjectBullet();
-        Instantiate(MuzzleFlashPref, MuzzleSpawn.transform.position, MuzzleSpawn.transform.rotation).Emit(100);
+        var TempMuzzleFlash = Instantiate(MuzzleFlashPref, MuzzleSpawn.transform.position, MuzzleSpawn.transform.rotation);
+        TempMuzzleFlash.Emit(100);
+        Destroy(TempMuzzleFlash.gameObject, 1f);
 
         if (bulletScript)
         {

@@ -28,6 +28,7 @@ public class MagManagerAKM : MonoBehaviour
 
     //For Coroutine
     public bool fireON;
+    private bool looping;
 
     //Wep Scripts
     public WeaponSwap WeapSwap;
@@ -49,7 +50,7 @@ public class MagManagerAKM : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        AmmoCount = MagScript.AmmoCount;
+        AmmoCount = MagScript.Bullets.Length;
         if (AmmoCount == 0)
         {
             // Null on an empty magazine. The fire loop checks AmmoCount before it reads
@@ -67,9 +68,12 @@ public class MagManagerAKM : MonoBehaviour
     public void FireWeapon()
     {
         fireON = true;
-        // Each call starts another coroutine, so a second call before StopFire runs two loops at
-        // once.
-        StartCoroutine(FireLoopAKM());
+        // A loop still waiting out its 0.25 s goes on firing, so no second loop is started.
+        if (!looping)
+        {
+            looping = true;
+            StartCoroutine(FireLoopAKM());
+        }
     }
 
     IEnumerator FireLoopAKM()
@@ -102,6 +106,7 @@ public class MagManagerAKM : MonoBehaviour
             // and BulletType after RemoveBullet.
             yield return new WaitForSeconds(0.25f);
         }
+        looping = false;
     }
 
     public void StopFire()

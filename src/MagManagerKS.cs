@@ -48,7 +48,7 @@ public class MagManagerKS : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        AmmoCount = MagScript.AmmoCount;
+        AmmoCount = MagScript.Bullets.Length;
         if (AmmoCount == 0)
         {
             BulletType = null;

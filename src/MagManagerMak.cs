@@ -49,7 +49,7 @@ public class MagManagerMak : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        AmmoCount = MagScript.AmmoCount;
+        AmmoCount = MagScript.Bullets.Length;
         if (AmmoCount == 0)
         {
             BulletType = null;

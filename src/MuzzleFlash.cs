@@ -13,13 +13,10 @@ public class MuzzleFlash : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        // Emits one particle every frame from the Fire component's MuzzleFlash system, whether or
-        // not a shot was fired.
-        FireScript.MuzzleFlash.Emit(1);
     }
 
     public void Flash()
     {
-        
+        FireScript.MuzzleFlash.Emit(1);
     }
 }

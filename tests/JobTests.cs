@@ -145,6 +145,7 @@ public class JobTests
         Tap("<Keyboard>/x");
         Tap("<Keyboard>/c");
         Tap("<Keyboard>/v");
+        Assert.Equal(0, Count("Exception"));
         Assert.Equal(new[] { "AKM (7.62×39mm)", "AKM (7.62×39mm) (Hollow)" }, Names(Get<MagAKM>("AKMMag").Bullets));
         Assert.Equal(new[] { "Makarov (9x18mm) (2)", "Makarov (9x18mm) (HP)" }, Names(Get<MagMak>("MakarovMag").Bullets));
         Assert.Equal(new[] { "23×75mmR", "AKM (7.62×39mm) (Hollow)" }, Names(Get<MagKS>("KSMag").Bullets));
@@ -189,6 +190,14 @@ public class JobTests
         Assert.False(bullet);
         Assert.Equal(24.5f, bullet.transform.position.z, 3);
         Assert.True(bullet.transform.position.y < startY);
+        Tap("<Keyboard>/z", 7);
+        Engine.Press(Fire);
+        Engine.Run(0.1f);
+        Engine.Release(Fire);
+        Engine.Run(0.04f);
+        Engine.Press(Fire);
+        Engine.Run(0.9f);
+        Assert.Equal(8, Count("FMOD: event:/Weapons/AKM at"));
     }
 
     [Fact]
@@ -214,6 +223,10 @@ public class JobTests
         Assert.Equal(8, Engine.Roots.Count(o => o.name == "Bullet(Clone)"));
         Assert.Equal(1, Count("FMOD: event:/Weapons/KS at"));
         Assert.Single(Get<MagKS>("KSMag").Bullets);
+        Tap("<Keyboard>/x");
+        Tap("<Keyboard>/c");
+        Tap(Fire, 2);
+        Assert.Equal(new[] { "Shell AP(Clone)", "Shell HP(Clone)" }, Names(Engine.Roots.Where(o => o.name.StartsWith("Shell ")).ToArray()));
         Engine.Run(1f);
         Assert.Null(GameObject.Find("MuzzleFlash(Clone)"));
     }
@@ -278,7 +291,7 @@ public class JobTests
         fire.EjectionGO = GameObject.Find("Ejection");
         var ejection = fire.EjectionGO.GetComponent<EjectionManager>();
         Engine.Run(0.1f);
-        Assert.Equal(5, fire.MuzzleFlash.particleCount);
+        Assert.Equal(0, fire.MuzzleFlash.particleCount);
         var shots = new (Action shot, float x, string material, string casing)[]
         {
             (fire.FireStandard, -2f, "Standard", "Shell(Clone)"),
