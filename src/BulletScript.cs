@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// Flies a spawned bullet from its start point along the shot direction (the start point's -forward,
-/// as in fire.cs), falling under gravity. Each frame it casts from where it is to where it goes next;
+/// as in Fire.cs), falling under gravity. Each frame it casts from where it is to where it goes next;
 /// on a hit it stops at the hit point and is destroyed.
 /// </summary>
 public class BulletScript : MonoBehaviour
