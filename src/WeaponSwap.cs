@@ -130,20 +130,20 @@ public class WeaponSwap : MonoBehaviour
 
     public void InputWeapon1()
     {
-        StartCoroutine(InputWeaponor1());
+        StartCoroutine(InputWeapon1Routine());
     }
 
     public void InputWeapon2()
     {
-        StartCoroutine(InputWeaponor2());
+        StartCoroutine(InputWeapon2Routine());
     }
 
     public void InputWeapon3()
     {
-        StartCoroutine(InputWeaponor3());
+        StartCoroutine(InputWeapon3Routine());
     }
 
-    IEnumerator InputWeaponor1()
+    IEnumerator InputWeapon1Routine()
     {
         WeaponIsBeingSwapped = true;
         yield return new WaitForSeconds(ADSBufferTime);
@@ -153,7 +153,7 @@ public class WeaponSwap : MonoBehaviour
         Debug.Log("Weap is being swapped is off");
     }
     
-    IEnumerator InputWeaponor2()
+    IEnumerator InputWeapon2Routine()
     {
         WeaponIsBeingSwapped = true;
         yield return new WaitForSeconds(ADSBufferTime);
@@ -163,7 +163,7 @@ public class WeaponSwap : MonoBehaviour
         Debug.Log("Weap is being swapped is off");
     }
     
-    IEnumerator InputWeaponor3()
+    IEnumerator InputWeapon3Routine()
     {
         WeaponIsBeingSwapped = true;
         yield return new WaitForSeconds(ADSBufferTime);
