@@ -28,7 +28,7 @@ public class EjectionManager : MonoBehaviour
 
     public void EjectBullet()
     {
-        SpawnedCasing = Instantiate(CasingToEject, this.transform.position, Quaternion.Euler(0f,0f,0f));
+        SpawnedCasing = Instantiate(CasingToEject, this.transform.position, Quaternion.identity);
         CasingRB = SpawnedCasing.GetComponent<Rigidbody>();
         //Randomize the ejection forces and spin
         forceOut = Random.Range(-50f * OutMultiplyer, -100f * OutMultiplyer);

@@ -105,8 +105,8 @@ public class WeaponSwap : MonoBehaviour
         Debug.Log("Withdraw ran " + AnchChildGO);
         if (AnchChildGO == AKMGO)
         {
-            AnchChild.transform.localPosition = new Vector3(0, 0, 0);
-            AnchChild.transform.localRotation = Quaternion.Euler(0, 0, 0);
+            AnchChild.transform.localPosition = Vector3.zero;
+            AnchChild.transform.localRotation = Quaternion.identity;
             AnchChild.GetComponent<Animator>().enabled = true;
             AnchChild.GetComponent<FireNEWakm>().enabled = true;
             GunCode = 1;
@@ -115,14 +115,14 @@ public class WeaponSwap : MonoBehaviour
         if (AnchChildGO == KSGO)
         {
             AnchChild.transform.localPosition = new Vector3(0, 0.06f, 0.08f);
-            AnchChild.transform.localRotation = Quaternion.Euler(0, 0, 0);
+            AnchChild.transform.localRotation = Quaternion.identity;
             GunCode = 2;
             Debug.Log("KS Withdrawn");
         }
         if (AnchChildGO == MakarovGO)
         {
-            AnchChild.transform.localPosition = new Vector3(0, 0, 0);
-            AnchChild.transform.localRotation = Quaternion.Euler(0, 0, 0);
+            AnchChild.transform.localPosition = Vector3.zero;
+            AnchChild.transform.localRotation = Quaternion.identity;
             GunCode = 3;
             Debug.Log("Makarov Withdrawn");
         }
