@@ -42,29 +42,27 @@ public class FireNEWakm : MonoBehaviour
 
     public void FireStandard()
     {
+        // The trail material is set on the prefab before Instantiate, so the spawned bullet
+        // starts with this ammo's material.
+        TMM.SetStandard();
+        animator.SetTrigger("Shoot");
+        AudioManager.instance.PlayOneShot(GunFired, this.transform.position);
+        GameObject bullet = Instantiate(bulletPref, RaycastOrigin.position, RaycastOrigin.rotation);
+        BulletScript bulletScript = bullet.GetComponent<BulletScript>();
+        if (bulletScript)
         {
-            // The trail material is set on the prefab before Instantiate, so the spawned bullet
-            // starts with this ammo's material.
-            TMM.SetStandard();
-            animator.SetTrigger("Shoot");
-            AudioManager.instance.PlayOneShot(GunFired, this.transform.position);
-            GameObject bullet = Instantiate(bulletPref, RaycastOrigin.position, RaycastOrigin.rotation);
-            BulletScript bulletScript = bullet.GetComponent<BulletScript>();
-            if (bulletScript)
-            {
-                bulletScript.Initialize(RaycastOrigin, shootSpeed, gravityForce);
-            }
-            
-            // Destroy schedules removal after bulletLifetime seconds. A lifetime of zero removes
-            // the bullet at the end of this frame.
-            Destroy(bullet, bulletLifetime);
-            EjectionScript = EjectionGO.GetComponent<EjectionManager>();
-            EjectionScript.CasingToEject = EjectionScript.StandardShellGo;
-            EjectionScript.EjectBullet();
-            var TempMuzzleFlash = Instantiate(MuzzleFlashPref, MuzzleSpawn.transform.position, MuzzleSpawn.transform.rotation);
-            TempMuzzleFlash.Emit(100);
-            Destroy(TempMuzzleFlash.gameObject, 1f);
+            bulletScript.Initialize(RaycastOrigin, shootSpeed, gravityForce);
         }
+        
+        // Destroy schedules removal after bulletLifetime seconds. A lifetime of zero removes
+        // the bullet at the end of this frame.
+        Destroy(bullet, bulletLifetime);
+        EjectionScript = EjectionGO.GetComponent<EjectionManager>();
+        EjectionScript.CasingToEject = EjectionScript.StandardShellGo;
+        EjectionScript.EjectBullet();
+        var TempMuzzleFlash = Instantiate(MuzzleFlashPref, MuzzleSpawn.transform.position, MuzzleSpawn.transform.rotation);
+        TempMuzzleFlash.Emit(100);
+        Destroy(TempMuzzleFlash.gameObject, 1f);
     }
 
     /// <summary>
